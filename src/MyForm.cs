@@ -145,6 +145,34 @@ namespace PX3MacroTextMessageUtility
             } while (i <= 50);
         }
 
+        /// <summary>
+        /// Initialize the data table that holds the keys of a standard US keyboard, one row for
+        /// each USB HID keyboard usage ID from 04 to 65. Code is the usage ID as two hex digits.
+        /// </summary>
+        private void InitializeKeysDataTable()
+        {
+            var keys = new[]
+            {
+                "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T",
+                "U", "V", "W", "X", "Y", "Z", "1", "2", "3", "4", "5", "6", "7", "8", "9", "0", "Enter", "Escape",
+                "Backspace", "Tab", "Space", "-", "=", "[", "]", "\\", "Non-US #", ";", "'", "`", ",", ".", "/",
+                "Caps Lock", "F1", "F2", "F3", "F4", "F5", "F6", "F7", "F8", "F9", "F10", "F11", "F12",
+                "Print Screen", "Scroll Lock", "Pause", "Insert", "Home", "Page Up", "Delete", "End", "Page Down",
+                "Right Arrow", "Left Arrow", "Down Arrow", "Up Arrow", "Num Lock", "Keypad /", "Keypad *",
+                "Keypad -", "Keypad +", "Keypad Enter", "Keypad 1", "Keypad 2", "Keypad 3", "Keypad 4", "Keypad 5",
+                "Keypad 6", "Keypad 7", "Keypad 8", "Keypad 9", "Keypad 0", "Keypad .", "Non-US \\", "Application"
+            };
+            byte i = 0;
+            do
+            {
+                var dataRow = keysDataTable.NewRow();
+                dataRow["Code"] = (i + 4).ToString("X2");
+                dataRow["Key"] = keys[i];
+                keysDataTable.Rows.Add(dataRow);
+                i++;
+            } while (i < keys.Length);
+        }
+
         /// <summary>Initialize the data table that will hold the macros.</summary>
         private void InitializeMacrosDataTable()
         {
@@ -183,6 +211,8 @@ namespace PX3MacroTextMessageUtility
         {
             macrosDataGridView.Click += macrosDataGridView_Click;
             textMessagesDataGridView.Click += textMessagesDataGridView_Click;
+            macrosDataGridView.CellFormatting += keyDataGridView_CellFormatting;
+            textMessagesDataGridView.CellFormatting += keyDataGridView_CellFormatting;
             keysDataTable = new System.Data.DataTable();
             keysCodeColumn = new System.Data.DataColumn();
             keysKeyColumn = new System.Data.DataColumn();
@@ -208,6 +238,20 @@ namespace PX3MacroTextMessageUtility
             textMessagesContentColumn = new System.Data.DataColumn();
 
             //
+            // keysDataTable
+            //
+            keysDataTable.Columns.AddRange(new[] {keysCodeColumn, keysKeyColumn});
+
+            //
+            // keysCodeColumn
+            //
+            keysCodeColumn.ColumnName = "Code";
+            //
+            // keysKeyColumn
+            //
+            keysKeyColumn.ColumnName = "Key";
+
+            //
             // macrosDataTable
             //
             macrosDataTable.Columns.AddRange(new[]
@@ -231,22 +275,27 @@ namespace PX3MacroTextMessageUtility
             // macrosCtrlColumn
             //
             macrosCtrlColumn.ColumnName = "Ctrl";
+            macrosCtrlColumn.DataType = typeof(bool);
             //
             // macrosAltColumn
             //
             macrosAltColumn.ColumnName = "Alt";
+            macrosAltColumn.DataType = typeof(bool);
             //
             // macrosShiftColumn
             //
             macrosShiftColumn.ColumnName = "Shift";
+            macrosShiftColumn.DataType = typeof(bool);
             //
             // macrosGUIColumn
             //
             macrosGUIColumn.ColumnName = "GUI";
+            macrosGUIColumn.DataType = typeof(bool);
             //
             // macrosNumLockColumn
             //
             macrosNumLockColumn.ColumnName = "NumLock";
+            macrosNumLockColumn.DataType = typeof(bool);
             //
             // macrosKeyColumn
             //
@@ -282,22 +331,27 @@ namespace PX3MacroTextMessageUtility
             // textMessagesCtrlColumn
             //
             textMessagesCtrlColumn.ColumnName = "Ctrl";
+            textMessagesCtrlColumn.DataType = typeof(bool);
             //
             // textMessagesAltColumn
             //
             textMessagesAltColumn.ColumnName = "Alt";
+            textMessagesAltColumn.DataType = typeof(bool);
             //
             // textMessagesShiftColumn
             //
             textMessagesShiftColumn.ColumnName = "Shift";
+            textMessagesShiftColumn.DataType = typeof(bool);
             //
             // textMessagesGUIColumn
             //
             textMessagesGUIColumn.ColumnName = "GUI";
+            textMessagesGUIColumn.DataType = typeof(bool);
             //
             // textMessagesNumLockColumn
             //
             textMessagesNumLockColumn.ColumnName = "NumLock";
+            textMessagesNumLockColumn.DataType = typeof(bool);
             //
             // textMessagesKeyColumn
             //
@@ -804,6 +858,188 @@ namespace PX3MacroTextMessageUtility
                 if (dataObject != null) Clipboard.SetDataObject(dataObject);
                 else System.Media.SystemSounds.Beep.Play();
             }
+        }
+
+        /// <summary>
+        /// Writes the clipboard's text into the grid that Copy would copy from, starting at the
+        /// top-left selected cell: tab-separated values across the columns, lines down the rows.
+        /// Values past the grid's last column or row, and values that fall on the read-only
+        /// Number column, are dropped.
+        /// </summary>
+        private void menuEditPaste_Click(object sender, EventArgs e)
+        {
+            var dataGridView = macrosDataGridView.SelectedCells.Count > 0 ? macrosDataGridView : textMessagesDataGridView;
+            if (dataGridView.SelectedCells.Count == 0) return;
+
+            var text = Clipboard.GetText();
+            if (text == "")
+            {
+                System.Media.SystemSounds.Beep.Play();
+                return;
+            }
+
+            var firstRowIndex = dataGridView.RowCount;
+            var firstColumnIndex = dataGridView.ColumnCount;
+            foreach (DataGridViewCell selectedCell in dataGridView.SelectedCells)
+            {
+                firstRowIndex = Math.Min(firstRowIndex, selectedCell.RowIndex);
+                firstColumnIndex = Math.Min(firstColumnIndex, selectedCell.ColumnIndex);
+            }
+
+            var lines = text.TrimEnd('\r', '\n').Split(new[] {"\r\n", "\n"}, StringSplitOptions.None);
+            for (var i = 0; i < lines.Length && firstRowIndex + i < dataGridView.RowCount; i++)
+            {
+                var values = lines[i].Split('\t');
+                for (var j = 0; j < values.Length && firstColumnIndex + j < dataGridView.ColumnCount; j++)
+                {
+                    var cell = dataGridView.Rows[firstRowIndex + i].Cells[firstColumnIndex + j];
+                    if (!cell.ReadOnly) PasteValue(cell, values[j]);
+                }
+            }
+        }
+
+        /// <summary>Sets the cell to the pasted value, or leaves it as it was when the cell cannot take it.</summary>
+        private void PasteValue(DataGridViewCell cell, string value)
+        {
+            if (cell is DataGridViewCheckBoxCell)
+            {
+                if (value == "") cell.Value = false;
+                else if (bool.TryParse(value, out var isChecked)) cell.Value = isChecked;
+            }
+            else if (cell is DataGridViewComboBoxCell)
+            {
+                var keyRow = FindKey(value);
+                if (value == "") cell.Value = null;
+                else if (keyRow != null) cell.Value = keyRow["Code"];
+            }
+            else if (value.Length <= ((DataGridViewTextBoxColumn) cell.OwningColumn).MaxInputLength)
+            {
+                cell.Value = value;
+            }
+        }
+
+        /// <summary>Returns the keys row whose Code or name is given, or null when the keys list has no such key.</summary>
+        private System.Data.DataRow FindKey(string codeOrKey)
+        {
+            foreach (System.Data.DataRow keyRow in keysDataTable.Rows)
+            {
+                if ((string) keyRow["Code"] == codeOrKey || (string) keyRow["Key"] == codeOrKey) return keyRow;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Shows a Key cell by the key's name. Under Mono the combo box cell shows the stored Code
+        /// itself, and its drop-down stores the chosen key's name rather than its Code.
+        /// </summary>
+        private void keyDataGridView_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            var keyRow = e.ColumnIndex == 7 ? FindKey(Convert.ToString(e.Value)) : null;
+            if (keyRow == null) return;
+            e.Value = keyRow["Key"];
+            e.FormattingApplied = true;
+        }
+
+        private const string FileFilter = "Text files (*.txt)|*.txt|All files (*.*)|*.*";
+
+        private void menuFileOpen_Click(object sender, EventArgs e)
+        {
+            using (var openFileDialog = new OpenFileDialog())
+            {
+                openFileDialog.Filter = FileFilter;
+                if (openFileDialog.ShowDialog(this) != DialogResult.OK) return;
+
+                var errors = OpenFile(openFileDialog.FileName);
+                if (errors != "") MessageBox.Show(this, errors, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+        }
+
+        private void menuFileSave_Click(object sender, EventArgs e)
+        {
+            using (var saveFileDialog = new SaveFileDialog())
+            {
+                saveFileDialog.Filter = FileFilter;
+                saveFileDialog.FileName = "macros.txt";
+                if (saveFileDialog.ShowDialog(this) == DialogResult.OK) SaveFile(saveFileDialog.FileName);
+            }
+        }
+
+        /// <summary>
+        /// Clears both grids, then reads the file into them. Each line is number,keycode,label,content:
+        /// number 1-50 for the macros and 51-100 for the text messages, keycode four hex digits of
+        /// modifier flags (Ctrl 01, Shift 02, Alt 04, GUI 08, Num Lock 10) and key Code. Blank lines and
+        /// lines that begin with '#' are skipped.
+        /// </summary>
+        /// <returns>One sentence for each line that cannot be read, or an empty string.</returns>
+        private string OpenFile(string fileName)
+        {
+            ClearDataTables();
+            var errors = "";
+            var lines = File.ReadAllLines(fileName);
+            for (var i = 0; i < lines.Length; i++)
+            {
+                if (lines[i].Trim() == "" || lines[i].StartsWith("#")) continue;
+                if (!ReadLine(lines[i])) errors += $"Line {i + 1} cannot be read: {lines[i]}{Environment.NewLine}";
+            }
+            return errors;
+        }
+
+        /// <summary>Reads one line of a file into its macro or text message row.</summary>
+        /// <returns>False, leaving the row as it was, when the line cannot be read.</returns>
+        private bool ReadLine(string line)
+        {
+            var fields = line.Split(new[] {','}, 4);
+            if (fields.Length < 4 || !int.TryParse(fields[0], out var number) || number < 1 || number > 100) return false;
+            if (fields[1].Length != 4 ||
+                !int.TryParse(fields[1], System.Globalization.NumberStyles.AllowHexSpecifier, null, out var keyCode))
+                return false;
+
+            var code = (keyCode & 0xFF).ToString("X2");
+            var dataTable = number <= 50 ? macrosDataTable : textMessagesDataTable;
+            if (code != "00" && FindKey(code) == null || fields[2].Length > dataTable.Columns["Label"].MaxLength ||
+                fields[3].Length > dataTable.Columns["Content"].MaxLength)
+                return false;
+
+            var dataRow = dataTable.Rows[(number - 1) % 50];
+            dataRow["Label"] = fields[2];
+            dataRow["Ctrl"] = (keyCode & 0x0100) != 0;
+            dataRow["Shift"] = (keyCode & 0x0200) != 0;
+            dataRow["Alt"] = (keyCode & 0x0400) != 0;
+            dataRow["GUI"] = (keyCode & 0x0800) != 0;
+            dataRow["NumLock"] = (keyCode & 0x1000) != 0;
+            dataRow["Key"] = code == "00" ? (object) DBNull.Value : code;
+            dataRow["Content"] = fields[3];
+            return true;
+        }
+
+        /// <summary>
+        /// Writes one line for each macro and text message whose Label, Key and Content are not all
+        /// empty, in the format that OpenFile reads. Text message n is written as number n + 50.
+        /// </summary>
+        private void SaveFile(string fileName)
+        {
+            macrosDataGridView.EndEdit();
+            textMessagesDataGridView.EndEdit();
+            var lines = new List<string> {"# PX3 Macro and Text Message Utility"};
+            foreach (var dataTable in new[] {macrosDataTable, textMessagesDataTable})
+            {
+                foreach (System.Data.DataRow dataRow in dataTable.Rows)
+                {
+                    var label = Convert.ToString(dataRow["Label"]);
+                    // Under Mono the Key drop-down stores the chosen key's name rather than its Code.
+                    var key = (string) FindKey(Convert.ToString(dataRow["Key"]))?["Code"];
+                    var content = Convert.ToString(dataRow["Content"]);
+                    if (label == "" && key == null && content == "") continue;
+
+                    // A check box that was never ticked holds DBNull, which saves as not set.
+                    var flags = (dataRow["Ctrl"] is true ? 0x01 : 0) + (dataRow["Shift"] is true ? 0x02 : 0) +
+                                (dataRow["Alt"] is true ? 0x04 : 0) + (dataRow["GUI"] is true ? 0x08 : 0) +
+                                (dataRow["NumLock"] is true ? 0x10 : 0);
+                    var number = Convert.ToInt32(dataRow["Number"]) + (dataTable == macrosDataTable ? 0 : 50);
+                    lines.Add($"{number},{flags:X2}{key ?? "00"},{label},{content}");
+                }
+            }
+            File.WriteAllLines(fileName, lines);
         }
 
         private void menuAbout_Click(object sender, EventArgs e)
