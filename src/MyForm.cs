@@ -59,7 +59,7 @@ namespace PX3MacroTextMessageUtility
         private DataGridView macrosDataGridView;
         private DataGridView textMessagesDataGridView;
         private ToolStripMenuItem releaseNotesToolStripMenuItem;
-        private ToolStripMenuItem pX3MacroAndTextMessageUtilityReleaseNotesToolStripMenuItem;
+        private ToolStripMenuItem pX3MacroAndTextMessageUtilityHelpToolStripMenuItem;
         private ToolStripSeparator toolStripSeparator2;
         private ToolStripSeparator toolStripSeparator3;
         private ToolStripSeparator toolStripSeparator1;
@@ -412,7 +412,7 @@ namespace PX3MacroTextMessageUtility
             copyToolStripMenuItem = new ToolStripMenuItem();
             pasteToolStripMenuItem = new ToolStripMenuItem();
             helpToolStripMenuItem = new ToolStripMenuItem();
-            pX3MacroAndTextMessageUtilityReleaseNotesToolStripMenuItem = new ToolStripMenuItem();
+            pX3MacroAndTextMessageUtilityHelpToolStripMenuItem = new ToolStripMenuItem();
             releaseNotesToolStripMenuItem = new ToolStripMenuItem();
             toolStripSeparator1 = new ToolStripSeparator();
             aboutPX3MacroAndTextMessageUtilityToolStripMenuItem = new ToolStripMenuItem();
@@ -547,20 +547,20 @@ namespace PX3MacroTextMessageUtility
             //
             helpToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[]
             {
-                pX3MacroAndTextMessageUtilityReleaseNotesToolStripMenuItem, releaseNotesToolStripMenuItem,
+                pX3MacroAndTextMessageUtilityHelpToolStripMenuItem, releaseNotesToolStripMenuItem,
                 toolStripSeparator1, aboutPX3MacroAndTextMessageUtilityToolStripMenuItem
             });
             helpToolStripMenuItem.Name = "helpToolStripMenuItem";
             helpToolStripMenuItem.Size = new Size(53, 24);
             helpToolStripMenuItem.Text = "Help";
             //
-            // pX3MacroAndTextMessageUtilityReleaseNotesToolStripMenuItem
+            // pX3MacroAndTextMessageUtilityHelpToolStripMenuItem
             //
-            pX3MacroAndTextMessageUtilityReleaseNotesToolStripMenuItem.Name = "pX3MacroAndTextMessageUtilityReleaseNotesToolStripMenuItem";
-            pX3MacroAndTextMessageUtilityReleaseNotesToolStripMenuItem.ShortcutKeys = Keys.F1;
-            pX3MacroAndTextMessageUtilityReleaseNotesToolStripMenuItem.Size = new Size(419, 26);
-            pX3MacroAndTextMessageUtilityReleaseNotesToolStripMenuItem.Text = "PX3 Macro and Text Message Utility Help";
-            pX3MacroAndTextMessageUtilityReleaseNotesToolStripMenuItem.Click += pX3MacroAndTextMessageUtilityReleaseNotesToolStripMenuItem_Click;
+            pX3MacroAndTextMessageUtilityHelpToolStripMenuItem.Name = "pX3MacroAndTextMessageUtilityHelpToolStripMenuItem";
+            pX3MacroAndTextMessageUtilityHelpToolStripMenuItem.ShortcutKeys = Keys.F1;
+            pX3MacroAndTextMessageUtilityHelpToolStripMenuItem.Size = new Size(419, 26);
+            pX3MacroAndTextMessageUtilityHelpToolStripMenuItem.Text = "PX3 Macro and Text Message Utility Help";
+            pX3MacroAndTextMessageUtilityHelpToolStripMenuItem.Click += pX3MacroAndTextMessageUtilityHelpToolStripMenuItem_Click;
             //
             // releaseNotesToolStripMenuItem
             //
@@ -1064,7 +1064,7 @@ namespace PX3MacroTextMessageUtility
         {
         }
 
-        private void pX3MacroAndTextMessageUtilityReleaseNotesToolStripMenuItem_Click(object sender, EventArgs e)
+        private void pX3MacroAndTextMessageUtilityHelpToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // The help file is named without a directory, so it has to be found relative to where
             // the program runs.
